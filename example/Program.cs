@@ -26,7 +26,9 @@ public static class Program
             {
                 if (w[0] == "quit")
                     break;
-                Console.WriteLine(Do(w));
+                string said = Do(w);
+                if (said != "")
+                    Console.WriteLine(said);
             }
             catch (Exception e)
             {
@@ -99,7 +101,7 @@ public static class Program
     static string Swipe(GameObject go, float dx)
     {
         MonoBehaviour[] handlers = go.transform.GetComponents<MonoBehaviour>();
-        PointerEventData data = new PointerEventData(null);
+        PointerEventData data = new PointerEventData();
         data.position = centre;
         data.delta = Vector2.zero;
         foreach (IBeginDragHandler h in handlers.OfType<IBeginDragHandler>())
@@ -107,7 +109,7 @@ public static class Program
         for (int i = 0; i < 10; i++)
         {
             data.delta = new Vector2(dx / 10, 0);
-            data.position += data.delta;
+            data.position = new Vector2(data.position.x + dx / 10, data.position.y);
             foreach (IDragHandler h in handlers.OfType<IDragHandler>())
                 h.OnDrag(data);
             Host.Frame();

@@ -16,8 +16,8 @@ public static class Scene
         List<Texture2D> palettes = new List<Texture2D>();
         for (int i = 0; i < 10; i++)
         {
-            Texture2D tex = new Texture2D(64, 64);
-            Color c = new Color((i % 3) / 2f, (i / 3 % 3) / 2f, (i % 4) / 3f, 1f);
+            Texture2D tex = new Texture2D(64, 64, TextureFormat.ARGB32, false);
+            Color c = new Color((i % 3 + 1) / 4f, (i / 3 + 1) / 5f, (i % 2 + 1) / 3f, 1f);
             for (int x = 0; x < 64; x++)
                 for (int y = 0; y < 64; y++)
                     tex.SetPixel(x, y, c);

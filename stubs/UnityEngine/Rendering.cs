@@ -28,7 +28,16 @@ namespace UnityEngine
     {
         Material mat;
         public bool enabled = true;
-        public Material material => mat ??= new Material();
+
+        public Material material
+        {
+            get
+            {
+                if (mat?.owner != this) mat = mat == null ? new Material { owner = this } : new Material(mat) { owner = this };
+                return mat;
+            }
+        }
+
         public Material sharedMaterial => material;
     }
 
@@ -59,7 +68,9 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, object> props = new();
+        internal Renderer owner;
         internal Material() { }
+        internal Material(Material source) { props = new(source.props); mainTexture = source.mainTexture; mainTextureScale = source.mainTextureScale; }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Texture mainTexture { get; set; }
         public Vector2 mainTextureScale = new Vector2(1, 1);

@@ -49,6 +49,7 @@ public class Crown : ObjectBase
     {
         if (!okJewel)
         {
+            okJewel = true;
             StartCoroutine("AnimGetJewel");
         }
     }

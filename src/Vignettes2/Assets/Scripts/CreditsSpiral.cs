@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CreditsSpiral : MonoBehaviour {
+
+	public void Init() {
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CreditsText : MonoBehaviour {
+
+	public void Init() {
+	}
+}

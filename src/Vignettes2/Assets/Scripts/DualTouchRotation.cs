@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class DualTouchRotation : MonoBehaviour {
+
+	public void Init() {
+	}
+}

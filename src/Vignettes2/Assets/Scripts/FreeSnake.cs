@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class FreeSnake : MonoBehaviour {
+
+	public void Init() {
+	}
+}

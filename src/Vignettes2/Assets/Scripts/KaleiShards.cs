@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class KaleiShards : MonoBehaviour {
+
+	public void Init() {
+	}
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+//the viewer scene's menu
+public class MenuManager : MonoBehaviour {
+}
