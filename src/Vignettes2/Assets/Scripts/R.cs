@@ -559,8 +559,8 @@ public class R : MonoBehaviour {
 		if (get.saveManager.hasQuitSocial != 1) {
 			Social.localUser.Authenticate ((bool success) => {
 				if (success) {
-					get.saveManager.BrowseSecretsUpdateAchievement();
 					okGameCenter = true;
+					get.saveManager.BrowseSecretsUpdateAchievement();
 					Debug.Log("LOGTEST OK LOG SOCIAL");
 					string m_name = "LOGTEST Username: " + Social.localUser.userName;
 					Debug.Log (m_name);

@@ -33,6 +33,7 @@ public class Title : ObjectBase
     public override void OnRemove()
     {
         base.OnRemove();
+        R.get.paletteManager.SetPalette(1);
         if (R.get.saveManager.seenTuto >= 1)
         {
             R.get.uiManager.ShowMenu();
