@@ -10,7 +10,7 @@ namespace UnityEngine.UI
 
     public class Image : Graphic { public Sprite sprite { get; set; } }
     public class Text : Graphic { public string text; }
-    public class Slider : MonoBehaviour { public float value; }
+    public class Slider : MonoBehaviour { public float value { get; set; } }
     public class CanvasScaler : MonoBehaviour { public Vector2 referenceResolution = new Vector2(800, 600); }
 
     public class ScrollRect : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler

@@ -69,11 +69,6 @@ public class ObjectHolder : MonoBehaviour {
 			save.listSeenObjects.Add(id);
 			string zone = currentObject.tags;
 			bool isFrameZone = save.listKeyChest.ContainsKey(zone);
-			if (isFrameZone) {
-				Vector2 count = save.listZones[zone];
-				count.x++;
-				save.listZones[zone] = count;
-			}
 			save.Save();
 			R.get.uiManager.cadreManager.UnlockObjectCadre(zone, currentObject.name);
 			if (isFrameZone) {

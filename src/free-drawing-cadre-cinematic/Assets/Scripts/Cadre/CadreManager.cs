@@ -320,6 +320,7 @@ public class CadreManager : MonoBehaviour, IBeginDragHandler, IEndDragHandler, I
             LerpBackToCurrentPage(_currentPage);
         }
 
+        _currentPage = Mathf.Clamp(_currentPage, 0, _pageCount - 1);
         _dragging = false;
     }
 

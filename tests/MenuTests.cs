@@ -1,0 +1,182 @@
+using System.Linq;
+using GooglePlayGames;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+public class MenuTests : Game
+{
+    const string Strip = "Canvas/PanelTestCadre/CadreCont";
+    static UIManager ui => r.uiManager;
+    static SaveManager save => r.saveManager;
+    static GameObject BaseFrame => Host.Lookup(Strip + "/Content/Base");
+
+    // a new run on a save at tutorial step `tuto` with these objects seen, played up to the Chest
+    static void Play(int tuto, params string[] seen)
+    {
+        save.seenTuto = tuto;
+        save.listSeenObjects.AddRange(seen.Select(n => r.getID[n]));
+        save.Save();
+        Restart();
+        StartPlaying();
+        Drag(375);
+    }
+
+    static void Open(string button)
+    {
+        Click(Host.Lookup("ButtonMapMesh"));
+        Click(Host.Lookup(button));
+        Host.Run(1);
+    }
+
+    static void Escape()
+    {
+        Host.keysDown.Add(KeyCode.Escape);
+        Host.Frame();
+    }
+
+    static void Swipe(float dx)
+    {
+        MonoBehaviour[] handlers = Host.Lookup(Strip).transform.GetComponents<MonoBehaviour>();
+        PointerEventData data = new PointerEventData { position = centre, delta = new Vector2(dx / 10, 0) };
+        foreach (IBeginDragHandler h in handlers.OfType<IBeginDragHandler>()) h.OnBeginDrag(data);
+        for (int i = 0; i < 10; i++)
+        {
+            foreach (IDragHandler h in handlers.OfType<IDragHandler>()) h.OnDrag(data);
+            Host.Frame();
+        }
+        foreach (IEndDragHandler h in handlers.OfType<IEndDragHandler>()) h.OnEndDrag(data);
+        Host.Run(1);
+    }
+
+    // the zone whose frame is in front
+    static string Shown()
+    {
+        RectTransform content = (RectTransform)Host.Lookup(Strip + "/Content").transform;
+        return Scene.Zones.First(z => Mathf.Abs(((RectTransform)content.Find(z)).anchoredPosition.x + content.anchoredPosition.x) < 1);
+    }
+
+    static float[] Dots()
+    {
+        Transform grid = Host.Lookup("Canvas/PanelUnlock/Grid").transform;
+        return Enumerable.Range(0, grid.childCount).Select(grid.GetChild).Where(t => t.gameObject.activeSelf)
+            .Select(t => t.GetComponent<IconUnlock>().iconDot.color.a).ToArray();
+    }
+
+    [Fact]
+    public void FirstFramesAreATutorialThatTheBaseFrameEnds()
+    {
+        StartPlaying();
+        Drag(375);
+        Open("CadreMesh");
+        Escape();
+        Assert.True(ui.cadreOpen);
+        Host.Run(3);
+        Assert.Equal(2, save.seenTuto);
+        Click(BaseFrame);
+        Assert.Equal(3, save.seenTuto);
+        Escape();
+        Assert.False(ui.cadreOpen);
+    }
+
+    [Fact]
+    public void ASwipeShowsTheNextZoneAndItsSeenObjects()
+    {
+        Play(3, "Fan");
+        Open("CadreMesh");
+        Assert.Equal("Base", Shown());
+        Swipe(-600);
+        Assert.Equal("Chill", Shown());
+        Assert.Equal(new[] { 1f, 0.25f, 0.25f }, Dots());
+        Swipe(600);
+        Assert.Equal("Base", Shown());
+    }
+
+    [Fact]
+    public void ASwipePastTheFirstFrameDoesNotSwallowTheNextOne()
+    {
+        Play(3);
+        Open("CadreMesh");
+        Swipe(600);
+        Swipe(-600);
+        Assert.Equal("Chill", Shown());
+    }
+
+    [Fact]
+    public void ACompleteZonesKeyIsTakenOnce()
+    {
+        Play(3, "Phone", "Bowl", "Pan");
+        Assert.True(ui.dotCadre.enabled);
+        for (int run = 0; run < 2; run++)
+        {
+            if (run == 1)
+            {
+                Restart();
+                StartPlaying();
+                Drag(375);
+            }
+            Open("CadreMesh");
+            Click(BaseFrame);
+            Host.Run(2);
+            Click(BaseFrame);
+            Host.Run(3);
+            Assert.Equal(1, save.listKeyChest["Base"]);
+            Assert.Equal(run == 0, PlayGamesPlatform.Instance.Reported.Contains("YOUR_ACHIEVEMENT_ID_ZONE_BASE"));
+            Assert.Equal(run == 0, save.hasShownRate);
+            Assert.False(ui.dotCadre.enabled);
+        }
+    }
+
+    [Fact]
+    public void ResetAsksThenNoKeepsTutoReplaysAndDataWipes()
+    {
+        Play(3, "Phone");
+        Open("SettingsMesh");
+        SettingsManager settings = ui.settingsManager;
+        settings.ButtonResetData();
+        Host.Run(1);
+        Assert.Equal(Vector3.one, Host.Lookup("Canvas/PanelSettings/SettingsCont/ResetCont/SpriteResetYes").transform.localScale);
+        settings.ResetDataNo();
+        Assert.Equal(3, save.seenTuto);
+        settings.ButtonResetTuto();
+        settings.ResetDataYes();
+        Assert.Equal(0, save.seenTuto);
+        Assert.Contains(r.getID["Phone"], save.listSeenObjects);
+        settings.ButtonResetData();
+        settings.ResetDataYes();
+        Restart();
+        Assert.Empty(save.listSeenObjects);
+    }
+
+    [Fact]
+    public void TheBackButtonGoesBackOneStepFromEachMenu()
+    {
+        Play(3);
+        Drag(550);
+        Open("CadreMesh");
+        Escape();
+        Escape();
+        Assert.False(ui.cadreOpen);
+        Assert.True(r.map.isOn);
+        Host.Run(1);
+        Click(Host.Lookup("SettingsMesh"));
+        Host.Run(1);
+        Escape();
+        Assert.False(ui.settingsOpen);
+        Host.Run(1);
+        Click(Host.Lookup("SecretsMesh"));
+        Host.Run(1);
+        Escape();
+        Assert.False(ui.secretOpen);
+        Assert.True(r.map.isOn);
+        Host.Run(1);
+        Escape();
+        Assert.False(r.map.isOn);
+        Assert.Equal("Phone", current.name);
+        Escape();
+        Assert.Equal("Chest", current.name);
+        GoTo("Title");
+        Escape();
+        Assert.True(Host.quit);
+    }
+}
