@@ -94,6 +94,7 @@ namespace UnityEngine
 
         public static void Send(GameObject go, string message, params object[] args)
         {
+            if (!go.activeInHierarchy) return;
             foreach (var c in go.components.ToArray())
                 if (c is not Behaviour b || b.enabled) Call(c, message, args);
         }

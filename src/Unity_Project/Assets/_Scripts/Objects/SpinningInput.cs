@@ -5,8 +5,7 @@ public class SpinningInput : MonoBehaviour
     [HideInInspector] public bool catchInput;
     Crystalball crystalball;
     float progression;
-    bool okSecret, tracking;
-    Vector3 lastDir;
+    bool okSecret;
 
     public void Init(Crystalball ball)
     {
@@ -25,23 +24,14 @@ public class SpinningInput : MonoBehaviour
         resetStartingProgression();
     }
 
-    // turning the finger around the screen centre spins the inside elements; three full turns find the secret
+    // dragging the finger spins the inside elements (a pixel a degree); three full turns find the secret
     void Update()
     {
         if (!catchInput || !Input.GetMouseButton(0))
-        {
-            tracking = false;
             return;
-        }
-        Vector3 dir = Input.mousePosition - new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
-        if (tracking)
-        {
-            float angle = System.MathF.Atan2(lastDir.x * dir.y - lastDir.y * dir.x, lastDir.x * dir.x + lastDir.y * dir.y) * Mathf.Rad2Deg;
-            progression += angle;
-            transform.Rotate(new Vector3(0f, 0f, angle));
-        }
-        tracking = true;
-        lastDir = dir;
+        float angle = Input.GetAxis("Mouse X") * 10f;
+        progression += angle;
+        transform.Rotate(new Vector3(0f, 0f, angle));
         if (!okSecret && Mathf.Abs(progression) >= 1080f)
         {
             okSecret = true;
