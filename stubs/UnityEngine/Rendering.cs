@@ -49,7 +49,6 @@ namespace UnityEngine
     {
         readonly Dictionary<int, float> weights = new();
         public void SetBlendShapeWeight(int index, float value) => weights[index] = value;
-        public float GetBlendShapeWeight(int index) => weights.GetValueOrDefault(index);
     }
 
     public class LineRenderer : Renderer
@@ -58,7 +57,6 @@ namespace UnityEngine
         public bool useWorldSpace = true;
         public float startWidth = 1, endWidth = 1;
         public void SetPosition(int index, Vector3 position) => positions[index] = position;
-        public Vector3 GetPosition(int index) => positions[index];
         public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
     }
 

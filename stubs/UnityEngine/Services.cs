@@ -47,7 +47,6 @@ namespace UnityEngine
         public static Vector3 mousePosition => pos;
         public static bool GetMouseButton(int button) => held;
         public static bool GetMouseButtonDown(int button) => held && !was;
-        public static bool GetMouseButtonUp(int button) => was && !held;
         public static float GetAxis(string axisName) => axisName == "Mouse X" ? delta.x * 0.1f : axisName == "Mouse Y" ? delta.y * 0.1f : 0;
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
         public static int touchCount => touching ? 1 : 0;
