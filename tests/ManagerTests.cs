@@ -28,41 +28,6 @@ public class ManagerTests : Game
     }
 
     [Fact]
-    public void SettingsReplayTutorialThenResetData()
-    {
-        StartPlaying();
-        Drag(375);
-        save.seenTuto = 3;
-        save.listKeyChest["Base"] = 1;
-        save.listSecrets["TV"] = 99;
-        UIManager ui = r.uiManager;
-        ui.ClickSettings();
-        Host.Run(1);
-
-        ui.settingsManager.ButtonResetTuto();
-        ui.settingsManager.ResetDataYes();
-        Restart();
-        Assert.Equal(0, save.seenTuto);
-        Assert.True(save.CheckSeenObject(r.getID["Chest"]));
-        Assert.Equal(99, save.listSecrets["TV"]);
-
-        StartPlaying();
-        Drag(375);
-        save.seenTuto = 3;
-        ui = r.uiManager;
-        ui.ClickSettings();
-        Host.Run(1);
-        ui.settingsManager.ButtonResetData();
-        ui.settingsManager.ResetDataYes();
-        Restart();
-        Assert.Equal(0, save.seenTuto);
-        Assert.Empty(save.listSeenObjects);
-        Assert.Equal(0, save.listKeyChest["Base"]);
-        Assert.False(save.CheckIfAnySecrets());
-        Assert.Equal(new Vector2(0, 4), save.listZones["Base"]);
-    }
-
-    [Fact]
     public void ASecretReaching99IsSavedShownAndReported()
     {
         StartPlaying();

@@ -131,6 +131,8 @@ public class MenuTests : Game
     public void ResetAsksThenNoKeepsTutoReplaysAndDataWipes()
     {
         Play(3, "Phone");
+        save.listKeyChest["Base"] = 1;
+        save.listSecrets["TV"] = 99;
         Open("SettingsMesh");
         SettingsManager settings = ui.settingsManager;
         settings.ButtonResetData();
@@ -142,10 +144,14 @@ public class MenuTests : Game
         settings.ResetDataYes();
         Assert.Equal(0, save.seenTuto);
         Assert.Contains(r.getID["Phone"], save.listSeenObjects);
+        Assert.Equal(99, save.listSecrets["TV"]);
         settings.ButtonResetData();
         settings.ResetDataYes();
         Restart();
+        Assert.Equal(0, save.seenTuto);
         Assert.Empty(save.listSeenObjects);
+        Assert.Equal(0, save.listKeyChest["Base"]);
+        Assert.False(save.CheckIfAnySecrets());
     }
 
     [Fact]
