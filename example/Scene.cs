@@ -1,5 +1,6 @@
 // The host's part of the scene (what Unity's scene file holds): the parts the scripts count or index, then R.
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -24,6 +25,8 @@ public static class Scene
             palettes.Add(tex);
         }
         GameObject.Find("Main").GetComponent<PaletteManager>().listPalette = palettes;
+        GameObject.Find("Main").AddComponent<PaletteMaker>();
+        Directory.CreateDirectory(Application.dataPath + "/../ExportTextures");
 
         GameObject canvas = GameObject.Find("Canvas");
         canvas.AddComponent<AudioSource>();
@@ -46,10 +49,16 @@ public static class Scene
         foreach (string s in Cards)
             GameObject.Find("Canvas/PanelSecret/LocketCont/ContainerCards/" + s);
         GameObject.Find("ContentLocket/Trumpet").AddComponent<SceneTrumpet>();
+        Transform menuIng = GameObject.Find("Canvas/PanelMenu/MenuIng").transform;
+        menuIng.GetChild(0).localPosition = new Vector3(-60, 0, 0);
+        menuIng.GetChild(1).localPosition = new Vector3(60, 0, 0);
 
         DataReader.Init();
         foreach (ObjectData data in DataReader.dataList)
             GameObject.Find("SoundManager/" + data.name).AddComponent<ObjectSound>().numberClip = 7;
+        foreach (ObjectData data in DataReader.dataList.FindAll(o => o.tags == "Spooky"))
+            for (int i = 1; i <= 2; i++)
+                ((GameObject)Resources.Load(data.name)).transform.Find("Ingredient" + i).gameObject.AddComponent<IngredientSpooky>();
 
         GameObject phone = Host.NewPrefab("Phone");
         phone.AddComponent<Phone>();

@@ -50,10 +50,10 @@ namespace UnityEngine
                 if (Live(c) && !c.started)
                 {
                     c.started = true;
-                    Call(c, "Start");
+                    Logged(() => Call(c, "Start"));
                 }
             Each(all, "Update");
-            foreach (var r in running.ToArray()) r.Step();
+            foreach (var r in running.ToArray()) Logged(r.Step);
             running.RemoveAll(r => r.done);
             DG.Tweening.DOTween.Tick(Time.deltaTime);
             Each(all, "LateUpdate");
@@ -111,7 +111,14 @@ namespace UnityEngine
 
         static void Each(List<Component> all, string message)
         {
-            foreach (var c in all) if (Live(c) && c.started) Call(c, message);
+            foreach (var c in all) if (Live(c) && c.started) Logged(() => Call(c, message));
+        }
+
+        // as Unity's log: one script's exception is printed and the frame goes on
+        static void Logged(Action a)
+        {
+            try { a(); }
+            catch (Exception e) { Console.WriteLine("error: " + e.GetType().Name + ": " + e.Message); }
         }
 
         internal static void Wake(Component c)

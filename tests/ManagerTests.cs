@@ -1,3 +1,8 @@
+using System;
+using System.Buffers.Binary;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
 using GooglePlayGames;
 using UnityEngine;
 using Xunit;
@@ -76,5 +81,34 @@ public class ManagerTests : Game
         Assert.Equal("forest", r.eventManager.currentAventureName);
         Assert.True(GameObject.Find("Aventure/forest").activeSelf);
         Assert.False(GameObject.Find("Aventure/meadow").activeSelf);
+    }
+
+    [Fact]
+    public void ThePaletteMakerRemakesAndSavesTheCurrentPalette()
+    {
+        StartPlaying();
+        Drag(375);
+        PaletteMaker maker = GameObject.Find("Main").GetComponent<PaletteMaker>();
+        Texture2D palette = r.paletteManager.listPalette[r.paletteManager.currentPalette];
+        Color background = Camera.main.backgroundColor;
+        maker.CopyCurrentPalette();
+        maker.ChangePalette();
+        Assert.Equal(background, Camera.main.backgroundColor);
+
+        maker.SavePaletteAsPNG();
+        byte[] png = File.ReadAllBytes(Directory.GetFiles(Path.Combine(Application.persistentDataPath, "ExportTextures")).Single());
+        Assert.Equal(64, BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(16)));
+        Assert.Equal(64, BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(20)));
+        int idat = png.AsSpan().IndexOf("IDAT"u8);
+        MemoryStream pixels = new MemoryStream();
+        new ZLibStream(new MemoryStream(png, idat + 4, BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(idat - 4))), CompressionMode.Decompress).CopyTo(pixels);
+        byte[] raw = pixels.ToArray();
+        for (int y = 0; y < 64; y += 8)
+            for (int x = 0; x < 64; x += 8)
+            {
+                Color c = palette.GetPixel(x, y);
+                int at = (63 - y) * 257 + 1 + x * 4;
+                Assert.Equal(new[] { c.r, c.g, c.b, c.a }.Select(v => (byte)MathF.Round(v * 255)), raw.Skip(at).Take(4));
+            }
     }
 }

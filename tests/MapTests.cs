@@ -73,6 +73,14 @@ public class MapTests : Game
         Assert.Equal(4, map.listLines.Count);
         Assert.False(Locked("Bowl"));
         Assert.True(Locked("Fan"));
+        string[] lines = map.listLines.Select(l => string.Join(" ", l.listPositions, l.isDouble, l.line.startWidth)).ToArray();
+
+        r.uiManager.ButtonQuitMap();
+        Host.Run(1);
+        r.uiManager.ButtonShowMap();
+        Host.Run(2);
+        Assert.Equal(lines, map.listLines.Select(l => string.Join(" ", l.listPositions, l.isDouble, l.line.startWidth)));
+        Assert.All(map.listLines, l => Assert.Equal(map.prefabLineMap.name + "(Clone)", l.name));
     }
 
     int Id(Vector3 pos) => map.listObjectMaps.Values.Single(o => Near(o.transform.position, pos)).id;

@@ -185,4 +185,71 @@ public class MenuTests : Game
         Escape();
         Assert.True(Host.quit);
     }
+
+    [Fact]
+    public void TheMenuIsBackOnceHomeIsLeft()
+    {
+        Play(3, "Phone");
+        Open("HomeMesh");
+        Assert.Equal("Chest", current.name);
+        Assert.False(Host.Lookup("Canvas/PanelMenu").activeSelf);
+        Drag(375);
+        Assert.Equal("Phone", current.name);
+        Click(Host.Lookup("ButtonMapMesh"));
+        Host.Run(1);
+        Assert.True(r.map.isOn);
+    }
+
+    [Fact]
+    public void BackDuringTheLoadingGoesHomeAndTheLoadingEnds()
+    {
+        save.seenTuto = 3;
+        save.listSeenObjects.AddRange(new[] { r.getID["Chest"], r.getID["Phone"] });
+        save.Save();
+        Restart();
+        Host.Run(1.5f);
+        Escape();
+        Assert.Equal("Chest", current.name);
+        Host.Run(12);
+        Assert.Equal("Title", current.name);
+        Assert.True(r.okEndLoading);
+    }
+
+    [Fact]
+    public void UntilTheFramesTutorialTheMapButtonPulsesAfterTheTitle()
+    {
+        Play(1);
+        Host.Run(0.1f);
+        Assert.True(Host.Lookup("Canvas/PanelMenu/ButtonMap").transform.localScale.x > 1.01f);
+    }
+
+    [Fact]
+    public void TheIngredientsBarKeepsTheLastThreeAndHomeEmptiesIt()
+    {
+        Play(3);
+        ui.ButtonGoUpdate();
+        Host.Run(1);
+        Transform bar = Host.Lookup("Canvas/PanelMenu/MenuIng").transform;
+        IngredientSpooky first = current.transform.Find("Ingredient1").GetComponent<IngredientSpooky>();
+        Click(first.gameObject);
+        Host.Run(1);
+        Click(current.transform.Find("Ingredient2").gameObject);
+        Host.Run(1);
+        Click(first.gameObject);
+        Drag(375);
+        Assert.Equal("Can", current.name);
+        Click(current.transform.Find("Ingredient1").gameObject);
+        Host.Run(1);
+        Click(current.transform.Find("Ingredient2").gameObject);
+        Host.Run(1);
+        Assert.Equal(3, r.eventManager.listIng.Count);
+        Assert.True(first == null);
+        Assert.All(r.eventManager.listIng, i => Assert.Equal(bar, i.transform.parent));
+        Assert.Equal(3, r.eventManager.listIng.Select(i => i.transform.localPosition.x).Distinct().Count());
+
+        ui.ClickHome();
+        Host.Run(1);
+        Assert.Empty(r.eventManager.listIng);
+        Assert.Equal(2, bar.childCount);
+    }
 }

@@ -24,6 +24,7 @@ public class Chest : ObjectBase
     {
         base.OnRemove();
         R.get.uiManager.HideButtonUpdate();
+        R.get.uiManager.SetMenuActive();
     }
 
     protected override void OnClick()

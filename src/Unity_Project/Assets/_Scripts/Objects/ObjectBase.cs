@@ -29,7 +29,7 @@ public class ObjectBase : MonoBehaviour
         id = _objectData.id;
         tags = _objectData.tags;
         gameObject.name = _objectData.name;
-        loopClip = R.get.sound.Get(name, 1);
+        currentLoop = loopClip = R.get.sound.Get(name, 1);
 
         listLinks = new List<LinkSwitch>();
         for (int j = 0; j < _objectData.listLinks.Count; j++)

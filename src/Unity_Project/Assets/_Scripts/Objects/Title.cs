@@ -34,7 +34,7 @@ public class Title : ObjectBase
     {
         base.OnRemove();
         R.get.paletteManager.SetPalette(1);
-        if (R.get.saveManager.seenTuto >= 1)
+        if (R.get.saveManager.seenTuto >= 2)
         {
             R.get.uiManager.ShowMenu();
         }

@@ -9,13 +9,13 @@ public class Map : MonoBehaviour
 	[HideInInspector]
 	public int lastVisitedObject1;
 	public Transform objectsMapHolder;
+	public LineMap prefabLineMap;
 	[HideInInspector]
 	public Dictionary<int, ObjectMap> listObjectMaps;
 	[HideInInspector]
 	public List<LineMap> listLines;
 
 	Transform linesHolder;
-	int nbLines;
 
 	public void Init()
 	{
@@ -94,7 +94,7 @@ public class Map : MonoBehaviour
 		{
 			Vector3 pos1 = listObjectMaps[link.pos1].transform.position;
 			Vector3 pos2 = listObjectMaps[link.pos2].transform.position;
-			LineMap line = linesHolder.Find("Line" + nbLines++).GetComponent<LineMap>();
+			LineMap line = Instantiate(prefabLineMap, linesHolder);
 			line.Init();
 			line.SetPosition(pos1, pos2, link.level);
 			line.SetArrow(Vector3.Lerp(pos1, pos2, 0.6f));
