@@ -33,6 +33,17 @@ public abstract class Game
         Host.Run(2);
     }
 
+    // what the game prints (its sounds, a script's error) while `play` runs
+    protected static string Heard(Action play)
+    {
+        StringWriter heard = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(heard);
+        play();
+        Console.SetOut(console);
+        return heard.ToString();
+    }
+
     protected static void Tap()
     {
         Pointer(centre, true);

@@ -96,8 +96,15 @@ public class MenuTests : Game
     public void ASwipePastTheFirstFrameDoesNotSwallowTheNextOne()
     {
         Play(3);
-        Open("CadreMesh");
-        Swipe(600);
+        string heard = Heard(() =>
+        {
+            Click(Host.Lookup("ButtonMapMesh"));
+            Click(Host.Lookup("CadreMesh"));
+            Host.Run(0.5f);
+            Swipe(600);
+        });
+        Assert.DoesNotContain("error", heard);
+        Assert.Equal(Vector3.one, r.contentCadre.Find("Base/FullScene/Objects/Chest").localScale);
         Swipe(-600);
         Assert.Equal("Chill", Shown());
     }

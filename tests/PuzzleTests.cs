@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -18,16 +17,6 @@ public class PuzzleTests : Game
             Click(o);
             Host.Run(0.3f);
         }
-    }
-
-    static string Heard(Action play)
-    {
-        StringWriter heard = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(heard);
-        play();
-        Console.SetOut(console);
-        return heard.ToString();
     }
 
     static void QuitFocus()
@@ -62,6 +51,11 @@ public class PuzzleTests : Game
         Assert.False(petals.isPlaying);
         Assert.Equal(0, r.saveManager.listSecrets["Petals"]);
         Taps(current);
+        Host.Run(4);
+        Transform helix = current.transform.Find("fan/fan_helix");
+        Quaternion stopped = helix.localRotation;
+        Host.Run(1);
+        Assert.Equal(stopped, helix.localRotation);
 
         r.saveManager.listSecrets["Petals"] = 1;
         Taps(current);
@@ -85,6 +79,23 @@ public class PuzzleTests : Game
         Assert.Equal(palette < 0 ? before : palette, r.paletteManager.currentPalette);
         for (int i = 0; i < 3; i++)
             Assert.Equal(i == link, current.listLinks[i].okSwitch);
+    }
+
+    [Fact]
+    public void TheRuinedRoseShedsItsPetalsAsItIsTurned()
+    {
+        At("Roseruin");
+        Transform petal = current.transform.Find("petals_visu/1");
+        Transform flying = current.transform.Find("centerFlyingPetals").GetChild(1).GetChild(0);
+        flying.localPosition = new Vector3(2, 0, 0); // apart from the petal, as the scene holds it
+        for (int i = 0; i < 4; i++)
+        {
+            Drag(300);
+            Drag(-300);
+        }
+        Assert.Equal("Roseruin", current.name);
+        Host.Run(20);
+        Assert.True(Vector3.Distance(petal.position, flying.position) < 0.01f);
     }
 
     [Fact]

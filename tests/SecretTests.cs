@@ -42,6 +42,15 @@ public class SecretTests : Game
         Host.Run(1);
         Assert.Equal(rest, tv.localEulerAngles);
         Assert.False(Host.Lookup("ContentLocket/TV").activeSelf);
+
+        Transform front = tv.Find("FrontLocket");
+        Vector3 shut = front.localEulerAngles;
+        Click(tv.gameObject);
+        Host.Run(0.1f);
+        Click(tv.gameObject);
+        Host.Run(1);
+        Assert.False(Locket("TV").isOpen);
+        Assert.Equal(shut, front.localEulerAngles);
     }
 
     [Fact]

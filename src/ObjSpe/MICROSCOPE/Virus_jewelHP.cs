@@ -16,6 +16,7 @@ public class Virus_jewelHP : MonoBehaviour
 
     void OnMouseDown()
     {
+        if (stopRot) return;
         if (isForSkull)
         {
             R.get.objHolder.FreezeFocus();

@@ -109,8 +109,8 @@ public class SettingsManager : MonoBehaviour {
 	{
 		DOTween.Kill("tweenIconSettings", true);
 
-		background.DOColor(R.get.paletteManager.backgroundColor, 0.25f).SetDelay(0.3f);
-		transform.DOLocalMoveY(-1800f, 0.01f).SetDelay(0.55f).OnComplete(ResetReset);
+		background.DOColor(R.get.paletteManager.backgroundColor, 0.25f).SetDelay(0.3f).SetId("tweenIconSettings");
+		transform.DOLocalMoveY(-1800f, 0.01f).SetDelay(0.55f).OnComplete(ResetReset).SetId("tweenIconSettings");
 
 		gamecenter.transform.DOScale(0f, 0.1f).SetEase(Ease.InSine).SetDelay(UnityEngine.Random.Range(0f, 0.1f)).SetId("tweenIconSettings");
 		rate.transform.DOScale(0f, 0.1f).SetEase(Ease.InSine).SetDelay(UnityEngine.Random.Range(0f, 0.1f)).SetId("tweenIconSettings");

@@ -70,7 +70,8 @@ public class Roseruin : ObjectBase {
 		if(nbPetalsDetached < thPetals.Length) {
 			detachTimer += Quaternion.Angle(Quaternion.identity, deltaRotation);
 			if(detachTimer > angleBtwnDetaches) {
-				DOTween.To(()=> detachLerp[nbPetalsDetached-1] , x=> detachLerp[nbPetalsDetached-1] = x, 1, 16);
+				int petal = nbPetalsDetached;
+				DOTween.To(()=> detachLerp[petal] , x=> detachLerp[petal] = x, 1, 16);
 				nbPetalsDetached ++;
 				detachTimer = 0;
 			}
@@ -85,7 +86,7 @@ public class Roseruin : ObjectBase {
 
 			// rotation speed
 			float valCap = Mathf.Clamp01((Mathf.Abs(Quaternion.Angle(Quaternion.identity, deltaRotation)/multiplier/Time.deltaTime/360f)));
-			floatingValue = Mathf.Lerp(floatingValue, valCap, Time.time*4);
+			floatingValue = Mathf.Lerp(floatingValue, valCap, Time.deltaTime*4);
 			
 			// petals position and rotation
 			for(int i = 0; i < Mathf.Min(thPetals.Length, nbPetalsDetached); i++) {

@@ -29,10 +29,11 @@ public class Fan : ObjectBase
     protected override void OnClick()
     {
         base.OnClick();
+        DOTween.Kill("fanSpeed");
         if (!isSpinning)
         {
             isSpinning = true;
-            DOTween.To(() => spinSpeed, x => spinSpeed = x, targetSpinSpeed, (3 - (spinSpeed * 3 / targetSpinSpeed)));
+            DOTween.To(() => spinSpeed, x => spinSpeed = x, targetSpinSpeed, (3 - (spinSpeed * 3 / targetSpinSpeed))).SetId("fanSpeed");
             if (loopSpinning != null)
             {
                 currentLoop.Stop();
@@ -57,7 +58,7 @@ public class Fan : ObjectBase
             petalsPlaying = false;
             petals.Stop();
             wind.Stop();
-            DOTween.To(() => spinSpeed, x => spinSpeed = x, 0, (spinSpeed * 3 / targetSpinSpeed));
+            DOTween.To(() => spinSpeed, x => spinSpeed = x, 0, (spinSpeed * 3 / targetSpinSpeed)).SetId("fanSpeed");
             if (currentLoop == loopSpinning)
             {
                 currentLoop.Stop();

@@ -630,12 +630,15 @@ public class CadreManager : MonoBehaviour, IBeginDragHandler, IEndDragHandler, I
     {
         yield return new WaitForSeconds(0.1f);
 
-        if (dicoUpdates[zone].Count > 0)
+        List<string> listUpdates = dicoUpdates[zone];
+        dicoUpdates[zone] = new List<string>();
+
+        if (listUpdates.Count > 0)
             listCamera[listZonesToId[zone]].enabled = true;
 
-        for (int i = 0; i < dicoUpdates[zone].Count; i++)
+        for (int i = 0; i < listUpdates.Count; i++)
         {
-            Transform obj = listScenes[zone].Find(dicoUpdates[zone][i]);
+            Transform obj = listScenes[zone].Find(listUpdates[i]);
             obj.gameObject.SetActive(true);
 
             Vector3 scale = obj.localScale;
@@ -652,13 +655,12 @@ public class CadreManager : MonoBehaviour, IBeginDragHandler, IEndDragHandler, I
 
             yield return new WaitForSeconds(0.25f);
 
-            listScenes[zone].Find("Sprite" + dicoUpdates[zone][i]).gameObject.SetActive(false);
+            listScenes[zone].Find("Sprite" + listUpdates[i]).gameObject.SetActive(false);
         }
 
-        dicoUpdates[zone] = new List<string>();
-
         yield return new WaitForSeconds(0.1f);
-        listCamera[listZonesToId[zone]].enabled = false;
+        if (listUpdates.Count > 0)
+            listCamera[listZonesToId[zone]].enabled = false;
     }
 
 

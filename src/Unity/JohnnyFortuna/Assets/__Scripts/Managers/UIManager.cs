@@ -927,7 +927,7 @@ public class UIManager : MonoBehaviour
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.RightShift))
+        if (Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer && Input.GetKeyDown(KeyCode.RightShift))
         {
             ShowUnlockLocket("TV");
             

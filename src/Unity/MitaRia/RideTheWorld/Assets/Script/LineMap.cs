@@ -129,6 +129,7 @@ public class LineMap : MonoBehaviour
 
 	public void HideAnim()
 	{
+		onAnim = false;
 		if (movingPoint != null) Destroy(movingPoint.gameObject);
 	}
 

@@ -35,7 +35,7 @@ public class LocketSecret : DisplaySecret
 	public void Close()
 	{
 		R.get.sound.closeLocket.Play();
-		front.DOLocalRotate(baseFrontRot, 0.4f).SetEase(Ease.OutQuart).SetId("locketTween");
+		front.DOLocalRotate(baseFrontRot, 0.4f).SetEase(Ease.OutQuart).SetId("locketTween" + name);
 		isOpen = false;
 	}
 
@@ -68,7 +68,7 @@ public class LocketSecret : DisplaySecret
 			{
 				DOTween.Kill("locketTween" + name);
 				R.get.sound.openLocket.Play();
-				front.DOLocalRotate(new Vector3(0, 85 + Random.Range(0f, 10f), 0), 0.45f + Random.Range(0f, 0.1f), RotateMode.LocalAxisAdd).SetEase(Ease.OutQuart).SetDelay(Random.Range(0f, 0.15f)).SetId("locketTween");
+				front.DOLocalRotate(new Vector3(0, 85 + Random.Range(0f, 10f), 0), 0.45f + Random.Range(0f, 0.1f), RotateMode.LocalAxisAdd).SetEase(Ease.OutQuart).SetDelay(Random.Range(0f, 0.15f)).SetId("locketTween" + name);
 				isOpen = true;
 				DOVirtual.DelayedCall(2.6f, new TweenCallback(CloseAndShake), true).SetId("locketTween" + name);
 			}

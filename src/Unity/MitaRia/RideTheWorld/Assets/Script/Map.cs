@@ -78,7 +78,11 @@ public class Map : MonoBehaviour
 				if (link == null)
 					listLinkMap.Add(new LinkMap(obj.id, dest, !R.get.saveManager.CheckSeenObject(dest) ? 1 : obj.id == current ? 2 : 0, obj.level));
 				else if (link.pos1 == dest)
+				{
 					link.isDouble = true;
+					if (obj.id == current)
+						link.type = 2;
+				}
 			}
 		}
 
