@@ -429,6 +429,6 @@ public class SettingsManager : MonoBehaviour {
 		tuto.transform.DOScale(1f, 0.25f).SetEase(Ease.OutBack).SetDelay(0.15f + UnityEngine.Random.Range(0f, 0.15f)).SetId("tweenIconSettings");
 		reset.transform.DOScale(1f, 0.25f).SetEase(Ease.OutBack).SetDelay(0.15f + UnityEngine.Random.Range(0f, 0.15f)).SetId("tweenIconSettings");
 		sliderSensitivity.transform.DOScale(1f, 0.17f).SetEase(Ease.OutCubic).SetDelay(0.15f + UnityEngine.Random.Range(0.05f, 0.1f)).SetId("tweenIconSettings");
-		sliderVolume.transform.transform.DOScale(1f, 0.17f).SetEase(Ease.OutCubic).SetDelay(0.15f + UnityEngine.Random.Range(0.05f, 0.1f)).SetId("tweenIconSettings");
+		sliderVolume.transform.DOScale(1f, 0.17f).SetEase(Ease.OutCubic).SetDelay(0.15f + UnityEngine.Random.Range(0.05f, 0.1f)).SetId("tweenIconSettings");
 	}
 }

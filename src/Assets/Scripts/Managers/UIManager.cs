@@ -13,7 +13,7 @@ public class UIManager : MonoBehaviour
     RectTransform crossButton;
 
     public GameObject unlockIcon;
-    ButtonUI buttonMapMesh, buttonSpookyMesh, homeMesh, cadreMesh, muteMesh, secretsMesh;
+    ButtonUI buttonMapMesh, buttonSpookyMesh, homeMesh, cadreMesh, settingsMesh, secretsMesh;
     Image circleImage;
     ButtonUI closeMapMesh, backCadreMesh;
 
@@ -107,14 +107,14 @@ public class UIManager : MonoBehaviour
         loopFrames.clip = loopFramesClip;
         loopLockets.clip = loopLocketsClip;
 
-        buttonMap = transform.Find("PanelMenu/ButtonMap").transform;
-        buttonSpooky = transform.Find("PanelUpdate/ButtonSpooky").transform;
+        buttonMap = transform.Find("PanelMenu/ButtonMap");
+        buttonSpooky = transform.Find("PanelUpdate/ButtonSpooky");
 
         buttonMapMesh = transform.Find("PanelMenu/ButtonMap/ButtonMapMesh").GetComponent<ButtonUI>();
         buttonSpookyMesh = transform.Find("PanelUpdate/ButtonSpooky/ButtonSpookyMesh").GetComponent<ButtonUI>();
         homeMesh = transform.Find("PanelMenu/MenuCont/HomeMesh").GetComponent<ButtonUI>();
         cadreMesh = transform.Find("PanelMenu/MenuCont/CadreMesh").GetComponent<ButtonUI>();
-        muteMesh = transform.Find("PanelMenu/MenuCont/SettingsMesh").GetComponent<ButtonUI>();
+        settingsMesh = transform.Find("PanelMenu/MenuCont/SettingsMesh").GetComponent<ButtonUI>();
         secretsMesh = transform.Find("PanelMenu/MenuCont/SecretsMesh").GetComponent<ButtonUI>();
 
         dotMap = buttonMapMesh.transform.Find("Dot").GetComponent<MeshRenderer>();
@@ -125,18 +125,18 @@ public class UIManager : MonoBehaviour
         closeMapMesh = transform.Find("PanelMenu/MenuCont/CloseMapMesh").GetComponent<ButtonUI>();
         backCadreMesh = transform.Find("PanelMenu/MenuCadre/BackCadre").GetComponent<ButtonUI>();
 
-        menuCont = transform.Find("PanelMenu/MenuCont").transform;
-        menuCadre = transform.Find("PanelMenu/MenuCadre").transform;
+        menuCont = transform.Find("PanelMenu/MenuCont");
+        menuCadre = transform.Find("PanelMenu/MenuCadre");
         menu = transform.Find("PanelMenu").GetComponent<RectTransform>();
         menuUpdate = transform.Find("PanelUpdate").GetComponent<RectTransform>();
         menuUnlock = transform.Find("PanelUnlock").GetComponent<RectTransform>();
-        menuSecret = transform.Find("PanelMenu/MenuSecret").transform;
-        menuSettings = transform.Find("PanelMenu/MenuSettings").transform;
-        menuCredits = transform.Find("PanelMenu/MenuCredits").transform;
-        menuThanks = transform.Find("PanelMenu/MenuThanks").transform;
-        menuFocus = transform.Find("PanelMenu/MenuFocus").transform;
-        menuLocket = transform.Find("PanelMenu/MenuLocket").transform;
-        menuIng = transform.Find("PanelMenu/MenuIng").transform;
+        menuSecret = transform.Find("PanelMenu/MenuSecret");
+        menuSettings = transform.Find("PanelMenu/MenuSettings");
+        menuCredits = transform.Find("PanelMenu/MenuCredits");
+        menuThanks = transform.Find("PanelMenu/MenuThanks");
+        menuFocus = transform.Find("PanelMenu/MenuFocus");
+        menuLocket = transform.Find("PanelMenu/MenuLocket");
+        menuIng = transform.Find("PanelMenu/MenuIng");
 
 
         gridUnlockIcon = transform.Find("PanelUnlock/Grid").GetComponent<RectTransform>();
@@ -146,7 +146,7 @@ public class UIManager : MonoBehaviour
         secretManager = transform.Find("PanelSecret/LocketCont").GetComponent<SecretManager>();
         settingsManager = transform.Find("PanelSettings/SettingsCont").GetComponent<SettingsManager>();
         panelLoading = transform.Find("PanelLoading").gameObject;
-        panelUnlockLocket = transform.Find("PanelUnlockLocket").transform;
+        panelUnlockLocket = transform.Find("PanelUnlockLocket");
         unlockFeedbackIcon = panelUnlockLocket.Find("SpinnyIcon");
         unlockSparkles = panelUnlockLocket.Find("Sparkles").GetComponent<ParticleSystem>();
 
@@ -158,7 +158,7 @@ public class UIManager : MonoBehaviour
         gridDebugMenu = transform.Find("PanelDebugMenu/ScrollView/Content/Grid").GetComponent<RectTransform>();
         scrollViewDebug = transform.Find("PanelDebugMenu/ScrollView").GetComponent<RectTransform>();
 
-        menuContStartPos = menuCont.transform.position;
+        menuContStartPos = menuCont.position;
         menuStartPos = menu.localPosition;
         menu.gameObject.SetActive(false);
 
@@ -172,7 +172,7 @@ public class UIManager : MonoBehaviour
         homeMesh.Init();
         cadreMesh.Init();
         closeMapMesh.Init();
-        muteMesh.Init();
+        settingsMesh.Init();
         secretsMesh.Init();
         backCadreMesh.Init();
         buttonMapMesh.Init();
@@ -415,19 +415,19 @@ public class UIManager : MonoBehaviour
         R.get.sound.tapButton.Play();
         R.get.sound.closeAnyMenu.Play();
 
-        backSecret.transform
+        backSecret
             .DOLocalMoveY(0, 0.2f)
             .SetEase(Ease.OutSine)
             .SetDelay(0.04f);
 
-        goCards.transform.DOLocalMoveY(0, 0.2f).SetEase(Ease.OutSine);
+        goCards.DOLocalMoveY(0, 0.2f).SetEase(Ease.OutSine);
 
-        backSecret.transform
+        backSecret
         .DOLocalMoveY(200, 0.25f)
         .SetEase(Ease.OutSine)
         .SetDelay(0.42f);
 
-        goLockets.transform
+        goLockets
              .DOLocalMoveY(200, 0.25f)
              .SetEase(Ease.OutSine)
              .SetDelay(0.35f);
@@ -442,19 +442,19 @@ public class UIManager : MonoBehaviour
         R.get.sound.tapButton.Play();
         R.get.sound.closeAnyMenu.Play();
 
-        backSecret.transform
+        backSecret
             .DOLocalMoveY(0, 0.2f)
             .SetEase(Ease.OutSine)
             .SetDelay(0.04f);
 
-        goLockets.transform.DOLocalMoveY(0, 0.2f).SetEase(Ease.OutSine);
+        goLockets.DOLocalMoveY(0, 0.2f).SetEase(Ease.OutSine);
 
-        backSecret.transform
+        backSecret
         .DOLocalMoveY(200, 0.25f)
         .SetEase(Ease.OutSine)
         .SetDelay(0.42f);
 
-        goCards.transform
+        goCards
              .DOLocalMoveY(200, 0.25f)
              .SetEase(Ease.OutSine)
              .SetDelay(0.35f);
@@ -512,17 +512,17 @@ public class UIManager : MonoBehaviour
 
     void HideSecretMenu()
     {
-        backSecret.transform
+        backSecret
                    .DOLocalMoveY(0, 0.25f)
                    .SetEase(Ease.OutSine);
 
-        goCards.transform
+        goCards
                     .DOLocalMoveY(0, 0.25f)
                     .SetEase(Ease.OutSine)
                     .SetDelay(0.04f);
         ;
 
-        goLockets.transform
+        goLockets
              .DOLocalMoveY(0, 0.25f)
              .SetEase(Ease.OutSine)
              .SetDelay(0.04f);
@@ -541,7 +541,7 @@ public class UIManager : MonoBehaviour
 
     void ShowSecretMenu()
     {
-        backSecret.transform
+        backSecret
             .DOLocalMoveY(200, 0.25f)
             .SetEase(Ease.OutSine);
 
@@ -549,12 +549,12 @@ public class UIManager : MonoBehaviour
         {
             case 0:
 
-                goCards.transform.DOLocalMoveY(200, 0.25f).SetEase(Ease.OutSine).SetDelay(0.05f);
+                goCards.DOLocalMoveY(200, 0.25f).SetEase(Ease.OutSine).SetDelay(0.05f);
                 break;
 
             case 1:
 
-                goLockets.transform.DOLocalMoveY(200, 0.25f).SetEase(Ease.OutSine).SetDelay(0.05f);
+                goLockets.DOLocalMoveY(200, 0.25f).SetEase(Ease.OutSine).SetDelay(0.05f);
                 break;
         }
     }
@@ -603,7 +603,7 @@ public class UIManager : MonoBehaviour
     void HideContMenu()
     {
         closeMapMesh.transform.DOLocalMoveY(0, 0.25f).SetEase(Ease.OutSine);
-        muteMesh.transform.DOLocalMoveY(0, 0.25f).SetEase(Ease.OutSine).SetDelay(0.08f);
+        settingsMesh.transform.DOLocalMoveY(0, 0.25f).SetEase(Ease.OutSine).SetDelay(0.08f);
         cadreMesh.transform.DOLocalMoveY(0, 0.25f).SetEase(Ease.OutSine).SetDelay(0.08f);
         secretsMesh.transform.DOLocalMoveY(0, 0.25f).SetEase(Ease.OutSine).SetDelay(0.04f);
         homeMesh.transform.DOLocalMoveY(0, 0.25f).SetEase(Ease.OutSine).SetDelay(0.04f);
@@ -612,7 +612,7 @@ public class UIManager : MonoBehaviour
     void ShowContMenu()
     {
         closeMapMesh.transform.DOLocalMoveY(200, 0.25f).SetEase(Ease.OutSine);
-        muteMesh.transform.DOLocalMoveY(200, 0.25f).SetEase(Ease.OutSine).SetDelay(0.1f);
+        settingsMesh.transform.DOLocalMoveY(200, 0.25f).SetEase(Ease.OutSine).SetDelay(0.1f);
         cadreMesh.transform.DOLocalMoveY(200, 0.25f).SetEase(Ease.OutSine).SetDelay(0.1f);
         secretsMesh.transform.DOLocalMoveY(200, 0.25f).SetEase(Ease.OutSine).SetDelay(0.05f);
         homeMesh.transform.DOLocalMoveY(200, 0.25f).SetEase(Ease.OutSine).SetDelay(0.05f);
@@ -788,7 +788,7 @@ public class UIManager : MonoBehaviour
         homeMesh.coll.enabled = true;
         cadreMesh.coll.enabled = true;
         closeMapMesh.coll.enabled = true;
-        muteMesh.coll.enabled = true;
+        settingsMesh.coll.enabled = true;
         secretsMesh.coll.enabled = true;
     }
 
@@ -797,7 +797,7 @@ public class UIManager : MonoBehaviour
         homeMesh.coll.enabled = false;
         cadreMesh.coll.enabled = false;
         closeMapMesh.coll.enabled = false;
-        muteMesh.coll.enabled = false;
+        settingsMesh.coll.enabled = false;
         secretsMesh.coll.enabled = false;
     }
 
@@ -970,8 +970,8 @@ public class UIManager : MonoBehaviour
 
         float lastRight = Mathf.Sign(unlockFeedbackIcon.right.x);
 
-        float temp = Time.time;
-        while (Time.time - temp < 4 && panelUnlockLocket.localPosition.x < 50)
+        float startTime = Time.time;
+        while (Time.time - startTime < 4 && panelUnlockLocket.localPosition.x < 50)
         {
             if (lastRight != Mathf.Sign(unlockFeedbackIcon.right.x))
             {
@@ -1220,10 +1220,9 @@ public class UIManager : MonoBehaviour
 
     public void RemoveLeftIng(IngredientSpooky ing)
     {
-        Vector3 vl = ing.transform.localPosition;
-        Vector3 nvl = new Vector3(vl.x - spanMenuIng / 6, ing.transform.localPosition.y + spanMenuIng / 5, ing.transform.localPosition.z);
+        Vector3 targetPos = new Vector3(ing.transform.localPosition.x - spanMenuIng / 6, ing.transform.localPosition.y + spanMenuIng / 5, ing.transform.localPosition.z);
 
-        ing.transform.DOLocalMove(nvl, 0.25f).SetEase(Ease.OutQuad);
+        ing.transform.DOLocalMove(targetPos, 0.25f).SetEase(Ease.OutQuad);
 
         ing.transform.DOScale(0, 0.12f).SetEase(Ease.OutQuad).SetDelay(0.13f)
             .OnComplete(() => Destroy(ing.gameObject));

@@ -15,8 +15,8 @@ public class LocketSecret : DisplaySecret
 	public void Init()
 	{
 		base.Init();
-		back = transform.Find("BackLocket").transform;
-		front = transform.Find("FrontLocket").transform;
+		back = transform.Find("BackLocket");
+		front = transform.Find("FrontLocket");
 		baseFrontRot = front.localEulerAngles;
 		iconPuzzle = front.GetChild(0).GetComponent<MeshRenderer>();
 		iconPuzzle.enabled = false;
@@ -70,13 +70,13 @@ public class LocketSecret : DisplaySecret
 				R.get.sound.openLocket.Play();
 				front.DOLocalRotate(new Vector3(0, 85 + Random.Range(0f, 10f), 0), 0.45f + Random.Range(0f, 0.1f), RotateMode.LocalAxisAdd).SetEase(Ease.OutQuart).SetDelay(Random.Range(0f, 0.15f)).SetId("locketTween" + name);
 				isOpen = true;
-				DOVirtual.DelayedCall(2.6f, new TweenCallback(CloseAndShake), true).SetId("locketTween" + name);
+				DOVirtual.DelayedCall(2.6f, CloseAndShake, true).SetId("locketTween" + name);
 			}
 			else if (isOpen)
 			{
 				DOTween.Kill("locketTween" + name);
 				Close();
-				DOVirtual.DelayedCall(0.13f, new TweenCallback(Shake2), true).SetId("locketTween" + name);
+				DOVirtual.DelayedCall(0.13f, Shake2, true).SetId("locketTween" + name);
 			}
 		}
 	}
@@ -84,7 +84,7 @@ public class LocketSecret : DisplaySecret
 	void CloseAndShake()
 	{
 		Close();
-		DOVirtual.DelayedCall(0.13f, new TweenCallback(Shake2), true).SetId("locketTween" + name);
+		DOVirtual.DelayedCall(0.13f, Shake2, true).SetId("locketTween" + name);
 	}
 
 	void Shake()

@@ -23,7 +23,7 @@ public class SecretManager : MonoBehaviour {
 	public void Init(){
 		cont = transform.Find("Container");
 		cardCont = transform.Find("ContainerCards");
-		rectBackground = GetComponent<RectTransform>() as RectTransform;
+		rectBackground = GetComponent<RectTransform>();
 		if(R.get.iphoneX){
 			rectBackground.sizeDelta = new Vector2(1166,1166);
 		}
@@ -195,10 +195,10 @@ public class SecretManager : MonoBehaviour {
 			}
 		}
 		if(currentCat == 0){
-			((secretZoom as LocketSecret)).QuitZoom();
+			(secretZoom as LocketSecret).QuitZoom();
 		}
 		else{
-			((secretZoom as CardSecret)).QuitZoom();
+			(secretZoom as CardSecret).QuitZoom();
 		}
 		secretZoom = null;
 	}
