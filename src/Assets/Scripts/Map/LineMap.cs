@@ -122,9 +122,9 @@ public class LineMap : MonoBehaviour
 		onAnim = true;
 
 		movingPoint = new GameObject().transform;
-		movingPoint.transform.position = listPositions[0];
-		movingPoint.transform.DOMove(listPositions[1], 0.4f).SetEase(Ease.OutQuint).OnComplete(new TweenCallback(EndAnim)).SetDelay(0.2f + delay * 0.2f).SetId("LineMapTween" + name);
-		DOVirtual.DelayedCall(0.16f, new TweenCallback(ShowArrow), true).SetDelay(0.2f + delay * 0.2f).SetId("LineMapTween" + name);
+		movingPoint.position = listPositions[0];
+		movingPoint.DOMove(listPositions[1], 0.4f).SetEase(Ease.OutQuint).OnComplete(EndAnim).SetDelay(0.2f + delay * 0.2f).SetId("LineMapTween" + name);
+		DOVirtual.DelayedCall(0.16f, ShowArrow, true).SetDelay(0.2f + delay * 0.2f).SetId("LineMapTween" + name);
 	}
 
 	public void HideAnim()

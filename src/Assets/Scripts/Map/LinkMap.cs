@@ -2,16 +2,16 @@ using UnityEngine;
 
 public class LinkMap
 {
-	public int pos1;
-	public int pos2;
+	public int idFrom;
+	public int idTo;
 	public int type;
 	public int level;
 	public bool isDouble;
 
-	public LinkMap(int _x, int _y, int _type, int _level)
+	public LinkMap(int _idFrom, int _idTo, int _type, int _level)
 	{
-		pos1 = _x;
-		pos2 = _y;
+		idFrom = _idFrom;
+		idTo = _idTo;
 		type = _type;
 		level = _level;
 		isDouble = false;

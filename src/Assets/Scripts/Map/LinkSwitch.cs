@@ -44,7 +44,7 @@ public class LinkSwitch : MonoBehaviour
 	{
 		mesh.enabled = true;
 		icon.GetComponent<MeshFilter>().mesh = R.get.map.objectsMapHolder.Find(R.get.getName[objectDestination]).Find("Object").GetComponent<MeshFilter>().mesh;
-		icon.transform.rotation = R.get.map.objectsMapHolder.Find(R.get.getName[objectDestination]).rotation;
+		icon.rotation = R.get.map.objectsMapHolder.Find(R.get.getName[objectDestination]).rotation;
 		iconMesh.enabled = true;
 	}
 	public void Hide()
@@ -56,7 +56,7 @@ public class LinkSwitch : MonoBehaviour
 	{
 		mesh.enabled = !mesh.enabled;
 		icon.GetComponent<MeshFilter>().mesh = R.get.map.objectsMapHolder.Find(R.get.getName[objectDestination]).Find("Object").GetComponent<MeshFilter>().mesh;
-		icon.transform.rotation = R.get.map.objectsMapHolder.Find(R.get.getName[objectDestination]).rotation;
+		icon.rotation = R.get.map.objectsMapHolder.Find(R.get.getName[objectDestination]).rotation;
 		iconMesh.enabled = !iconMesh.enabled;
 	}
 
@@ -94,14 +94,14 @@ public class LinkSwitch : MonoBehaviour
 	public void ShowAsHint()
 	{
 		icon.GetComponent<MeshFilter>().mesh = R.get.map.objectsMapHolder.Find(R.get.getName[objectDestination]).Find("Object").GetComponent<MeshFilter>().mesh;
-		icon.transform.rotation = R.get.map.objectsMapHolder.Find(R.get.getName[objectDestination]).rotation;
+		icon.rotation = R.get.map.objectsMapHolder.Find(R.get.getName[objectDestination]).rotation;
 		iconMesh.enabled = !iconMesh.enabled;
 
 		line.enabled = true;
 
-		Vector3 distBetweenOrigine = icon.localPosition.normalized;
-		line.SetPosition(0, Vector3.zero + (distBetweenOrigine * 2));
-		line.SetPosition(1, icon.localPosition - (distBetweenOrigine * 1));
+		Vector3 dirFromOrigin = icon.localPosition.normalized;
+		line.SetPosition(0, Vector3.zero + (dirFromOrigin * 2));
+		line.SetPosition(1, icon.localPosition - (dirFromOrigin * 1));
 		line.material.color = U.WithAlpha(R.get.paletteManager.mainColor, 0.75f);
 	}
 }

@@ -74,10 +74,10 @@ public class Map : MonoBehaviour
 			for (int j = 0; j < data.listLinks.Count; j++)
 			{
 				int dest = data.listLinks[j].id;
-				LinkMap link = listLinkMap.Find(l => (l.pos1 == dest && l.pos2 == obj.id) || (l.pos1 == obj.id && l.pos2 == dest));
+				LinkMap link = listLinkMap.Find(l => (l.idFrom == dest && l.idTo == obj.id) || (l.idFrom == obj.id && l.idTo == dest));
 				if (link == null)
 					listLinkMap.Add(new LinkMap(obj.id, dest, !R.get.saveManager.CheckSeenObject(dest) ? 1 : obj.id == current ? 2 : 0, obj.level));
-				else if (link.pos1 == dest)
+				else if (link.idFrom == dest)
 				{
 					link.isDouble = true;
 					if (obj.id == current)
@@ -90,14 +90,14 @@ public class Map : MonoBehaviour
 		{
 			if (R.get.saveManager.CheckSeenObject(obj.id))
 				obj.Show();
-			else if (listLinkMap.Exists(l => l.pos2 == obj.id))
+			else if (listLinkMap.Exists(l => l.idTo == obj.id))
 				obj.Lock();
 		}
 
 		foreach (LinkMap link in listLinkMap)
 		{
-			Vector3 pos1 = listObjectMaps[link.pos1].transform.position;
-			Vector3 pos2 = listObjectMaps[link.pos2].transform.position;
+			Vector3 pos1 = listObjectMaps[link.idFrom].transform.position;
+			Vector3 pos2 = listObjectMaps[link.idTo].transform.position;
 			LineMap line = Instantiate(prefabLineMap, linesHolder);
 			line.Init();
 			line.SetPosition(pos1, pos2, link.level);

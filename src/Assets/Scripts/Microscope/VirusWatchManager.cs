@@ -9,7 +9,7 @@ public class VirusWatchManager : MonoBehaviour
     Camera virusCam;
 
     Transform[] zooms;
-    Vector3 thPos;
+    Vector3 targetPos;
 
     bool wasHeld;
     bool transition;
@@ -36,7 +36,7 @@ public class VirusWatchManager : MonoBehaviour
             zooms[i].gameObject.SetActive(false);
         }
         Debug.Log("okie");
-        this.enabled = false;
+        enabled = false;
     }
 
     void Update()
@@ -54,9 +54,9 @@ public class VirusWatchManager : MonoBehaviour
                 offset = transform.position - lastFingerPos;
                 wasHeld = true;
             }
-            thPos = lastFingerPos + offset;
-            thPos = new Vector3(thPos.x, transform.position.y, transform.position.z);
-            transform.position = Vector3.Lerp(transform.position, thPos, Time.deltaTime * 10);
+            targetPos = lastFingerPos + offset;
+            targetPos = new Vector3(targetPos.x, transform.position.y, transform.position.z);
+            transform.position = Vector3.Lerp(transform.position, targetPos, Time.deltaTime * 10);
 
             deltaX = transform.position.x - previousX;
             previousX = transform.position.x;
@@ -70,9 +70,9 @@ public class VirusWatchManager : MonoBehaviour
                 offset = transform.position - lastFingerPos;
                 wasHeld = true;
             }
-            thPos = lastFingerPos + offset;
-            thPos = new Vector3(thPos.x, transform.position.y, transform.position.z);
-            transform.position = Vector3.Lerp(transform.position, thPos, Time.deltaTime * 10);
+            targetPos = lastFingerPos + offset;
+            targetPos = new Vector3(targetPos.x, transform.position.y, transform.position.z);
+            transform.position = Vector3.Lerp(transform.position, targetPos, Time.deltaTime * 10);
 
             deltaX = transform.position.x - previousX;
             previousX = transform.position.x;
@@ -84,46 +84,46 @@ public class VirusWatchManager : MonoBehaviour
                 if (transform.localPosition.x < -3.4f && currentZoom < zooms.Length - 1)
                 {
                     dir = 1;
-                    transform.DOLocalMoveX(-10, 0.2f).OnComplete(zoomTR);
+                    transform.DOLocalMoveX(-10, 0.2f).OnComplete(EndZoomTransition);
                     transition = true;
                 }
                 else
                 if (transform.localPosition.x > 3.4f && currentZoom > 0)
                 {
                     dir = -1;
-                    transform.DOLocalMoveX(10, 0.2f).OnComplete(zoomTR);
+                    transform.DOLocalMoveX(10, 0.2f).OnComplete(EndZoomTransition);
                     transition = true;
                 }
                 else
                 if (deltaX < -5 * Time.deltaTime && currentZoom < zooms.Length - 1)
                 {
                     dir = 1;
-                    transform.DOLocalMoveX(-10, 0.2f).OnComplete(zoomTR);
+                    transform.DOLocalMoveX(-10, 0.2f).OnComplete(EndZoomTransition);
                     transition = true;
                 }
                 else
                 if (deltaX > 5 * Time.deltaTime && currentZoom > 0)
                 {
                     dir = -1;
-                    transform.DOLocalMoveX(10, 0.2f).OnComplete(zoomTR);
+                    transform.DOLocalMoveX(10, 0.2f).OnComplete(EndZoomTransition);
                     transition = true;
                 }
                 else
                 {
-                    thPos = new Vector3(0, 0, transform.localPosition.z);
-                    transform.localPosition = Vector3.Lerp(transform.localPosition, thPos, Time.deltaTime * 7);
+                    targetPos = new Vector3(0, 0, transform.localPosition.z);
+                    transform.localPosition = Vector3.Lerp(transform.localPosition, targetPos, Time.deltaTime * 7);
                 }
 
                 wasHeld = false;
             }
-            thPos = new Vector3(0, 0, transform.localPosition.z);
-            transform.localPosition = Vector3.Lerp(transform.localPosition, thPos, Time.deltaTime * 7);
+            targetPos = new Vector3(0, 0, transform.localPosition.z);
+            transform.localPosition = Vector3.Lerp(transform.localPosition, targetPos, Time.deltaTime * 7);
         }
 
         zooms[currentZoom].localPosition = new Vector3(-0.15f * transform.localPosition.x, zooms[currentZoom].localPosition.y, zooms[currentZoom].localPosition.z);
     }
 
-    void zoomTR()
+    void EndZoomTransition()
     {
         currentZoom += dir;
         for (int i = 0; i < zooms.Length; i++)
@@ -175,6 +175,6 @@ public class VirusWatchManager : MonoBehaviour
         {
             zooms[i].gameObject.SetActive(false);
         }
-        this.enabled = false;
+        enabled = false;
     }
 }

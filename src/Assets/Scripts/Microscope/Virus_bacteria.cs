@@ -29,8 +29,8 @@ public class Virus_bacteria : MonoBehaviour
         transform.DOLocalRotate(new Vector3(Random.Range(-720f, 720f), Random.Range(-720f, 720f), Random.Range(-720f, 720f)), 0.7f).SetEase(Ease.OutQuad);
         transform.DOPunchScale(-transform.localScale * 0.5f, 0.2f, 1, 1);
 
-        MicroscopeZenith oo = (MicroscopeZenith)R.get.objHolder.currentObject;
-        oo.pokeSound1();
+        MicroscopeZenith microscope = (MicroscopeZenith)R.get.objHolder.currentObject;
+        microscope.pokeSound1();
     }
 
 

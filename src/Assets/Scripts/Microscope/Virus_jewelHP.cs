@@ -28,8 +28,8 @@ public class Virus_jewelHP : MonoBehaviour
             transform.DOLocalMoveZ(10.6f, 1).SetDelay(0.7f).SetEase(Ease.InOutQuart).OnComplete(EndSkullJewel);
             transform.DOScale(6.65f, 1).SetEase(Ease.InQuad).SetDelay(0.3f);
 
-            MicroscopeZenith oo = (MicroscopeZenith)R.get.objHolder.currentObject;
-            oo.pokeSound3();
+            MicroscopeZenith microscope = (MicroscopeZenith)R.get.objHolder.currentObject;
+            microscope.pokeSound3();
 
             R.get.eventManager.hasJewelMicroscope = true;
             R.get.sound.Get("Skull", 5);
@@ -39,8 +39,8 @@ public class Virus_jewelHP : MonoBehaviour
             transform.DORotate(Vector3.right * Random.Range(220f, 720f), 0.7f, RotateMode.LocalAxisAdd).SetEase(Ease.OutQuart);
             GetComponent<ParticleSystem>().Play();
             transform.GetChild(0).GetComponent<ParticleSystem>().Play();
-            MicroscopeZenith oo = (MicroscopeZenith)R.get.objHolder.currentObject;
-            oo.pokeSound3();
+            MicroscopeZenith microscope = (MicroscopeZenith)R.get.objHolder.currentObject;
+            microscope.pokeSound3();
         }
     }
 
@@ -48,6 +48,6 @@ public class Virus_jewelHP : MonoBehaviour
     {
         R.get.objHolder.AllowFocus();
         transform.parent = null;
-        Destroy(this.gameObject);
+        Destroy(gameObject);
     }
 }

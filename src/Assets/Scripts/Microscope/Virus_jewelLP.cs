@@ -28,8 +28,8 @@ public class Virus_jewelLP : MonoBehaviour
             transform.DOPunchPosition(-0.3f * dir, 0.4f, 20);
             if (!rotate)
             {
-                MicroscopeZenith oo = (MicroscopeZenith)R.get.objHolder.currentObject;
-                oo.pokeSound2();
+                MicroscopeZenith microscope = (MicroscopeZenith)R.get.objHolder.currentObject;
+                microscope.pokeSound2();
             }
         }
     }

@@ -33,8 +33,8 @@ public class Pool : MonoBehaviour
 	}
 
 	public void InitFromSave() {
-		foreach(KeyValuePair<int, ObjectBase> go in listObjects) {
-			go.Value.InitFromSave();
+		foreach(KeyValuePair<int, ObjectBase> pair in listObjects) {
+			pair.Value.InitFromSave();
 		}
 	}
 }

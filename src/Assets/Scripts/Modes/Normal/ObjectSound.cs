@@ -34,8 +34,7 @@ public class ObjectSound : MonoBehaviour {
 	public void Init() {
 		listAudio = new List<AudioSource>();
 		for (int i=0;i<numberClip;i++) {
-			AudioSource source = gameObject.AddComponent<AudioSource>();
-			listAudio.Add(source);
+			listAudio.Add(gameObject.AddComponent<AudioSource>());
 		}
 
 		switch (numberClip) {
