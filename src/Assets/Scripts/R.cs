@@ -562,8 +562,7 @@ public class R : MonoBehaviour {
 					okGameCenter = true;
 					get.saveManager.BrowseSecretsUpdateAchievement();
 					Debug.Log("LOGTEST OK LOG SOCIAL");
-					string m_name = "LOGTEST Username: " + Social.localUser.userName;
-					Debug.Log (m_name);
+					Debug.Log ("LOGTEST Username: " + Social.localUser.userName);
 				} else {
 					Debug.Log("LOGTEST FAIL LOG SOCIAL");
 					okGameCenter = false;

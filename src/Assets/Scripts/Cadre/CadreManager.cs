@@ -50,7 +50,7 @@ public class CadreManager : MonoBehaviour, IBeginDragHandler, IEndDragHandler, I
     List<int> listSoundsUnlockObject;
 
     List<Transform> listCadres;
-    List<MeshRenderer> listTextures;
+    List<MeshRenderer> listRenderFrames;
 
     Dictionary<string, List<string>> dicoUpdates;
 
@@ -73,15 +73,15 @@ public class CadreManager : MonoBehaviour, IBeginDragHandler, IEndDragHandler, I
         listIdToZones = new List<string>();
         listCadres = new List<Transform>();
 
-		this.listTextures = new List<MeshRenderer>();
+		listRenderFrames = new List<MeshRenderer>();
 
         SetPagePositions();
         GetScenes();
         SetPageTitleZone();
         SetUnlockObjectsFromSave();
         for(int i = 0; i < listCadres.Count; i++)
-			this.listTextures.Add(listCadres[i].Find("RenderFrame").GetComponent<MeshRenderer>());
-		this.RenderAllFrames();
+			listRenderFrames.Add(listCadres[i].Find("RenderFrame").GetComponent<MeshRenderer>());
+		RenderAllFrames();
 
         listZonesToUpdate = new List<string>();
 
@@ -118,10 +118,8 @@ public class CadreManager : MonoBehaviour, IBeginDragHandler, IEndDragHandler, I
             containerHeight = pageHeight;
         }
 
-        Vector2 newSize = new Vector2(containerWidth, containerHeight);
-        _container.sizeDelta = newSize;
-        Vector2 newPosition = new Vector2(containerWidth / 2, containerHeight / 2);
-        _container.anchoredPosition = newPosition;
+        _container.sizeDelta = new Vector2(containerWidth, containerHeight);
+        _container.anchoredPosition = new Vector2(containerWidth / 2, containerHeight / 2);
 
         _pagePositions.Clear();
 
@@ -181,12 +179,12 @@ public class CadreManager : MonoBehaviour, IBeginDragHandler, IEndDragHandler, I
 
     void SetUnlockObjectsFromSave()
     {
-        foreach (KeyValuePair<int, ObjectBase> child in R.get.pool.listObjects)
+        foreach (KeyValuePair<int, ObjectBase> entry in R.get.pool.listObjects)
         {
-            bool isActive = R.get.saveManager.listSeenObjects.Contains(child.Value.id);
+            bool isActive = R.get.saveManager.listSeenObjects.Contains(entry.Value.id);
 
             if (isActive)
-                UnlockObjectCadreFromSave(child.Value.tags, child.Value.name);
+                UnlockObjectCadreFromSave(entry.Value.tags, entry.Value.name);
         }
 
         for(int i = 0; i < listCamera.Count; i ++)
@@ -375,24 +373,20 @@ public class CadreManager : MonoBehaviour, IBeginDragHandler, IEndDragHandler, I
 
         if (isOn)
         {
-            float width = this.width * _pageCount;
-            float max = width / 2;
-            float pos = 0;
-            {
-                Vector3 newPosition = _container.localPosition;
-                pos = max - newPosition.x - distanceBetweenCadre / 2;
-            }
+            float containerWidth = width * _pageCount;
+            float max = containerWidth / 2;
+            float pos = max - _container.localPosition.x - distanceBetweenCadre / 2;
 
-            float lastCamPos = pos / distanceBetweenCadre;
-            float test = lastCamPos - Mathf.Floor(lastCamPos);
-            int closest = (int)Mathf.Floor(lastCamPos);
+            float scrolledPages = pos / distanceBetweenCadre;
+            float blend = scrolledPages - Mathf.Floor(scrolledPages);
+            int closest = (int)Mathf.Floor(scrolledPages);
             int next = closest + 1;
             closest = Mathf.Max(closest, 0);
             next = Mathf.Min(next, _pageCount - 1);
             Color closestColor = R.get.paletteManager.listColorZones[listIdToZones[closest]];
             Color nextColor = R.get.paletteManager.listColorZones[listIdToZones[next]];
-            background.color = Color.Lerp(closestColor, nextColor, test);
-            cutoutMat.SetColor("_Color", Color.Lerp(closestColor, nextColor, test));
+            background.color = Color.Lerp(closestColor, nextColor, blend);
+            cutoutMat.SetColor("_Color", Color.Lerp(closestColor, nextColor, blend));
         }
 
     }
@@ -422,7 +416,7 @@ public class CadreManager : MonoBehaviour, IBeginDragHandler, IEndDragHandler, I
 	{
 		for (int i = 0; i < listCadres.Count; i++)
 		{
-			listTextures[i].sharedMaterial.mainTexture = null;
+			listRenderFrames[i].sharedMaterial.mainTexture = null;
 			listCamera[i].targetTexture = null;
 		}
 
@@ -437,18 +431,18 @@ public class CadreManager : MonoBehaviour, IBeginDragHandler, IEndDragHandler, I
 
         if (R.get.saveManager.seenTuto < 2)
         {
-            listScenes["Base"].Find("Phone").transform.gameObject.SetActive(false);
+            listScenes["Base"].Find("Phone").gameObject.SetActive(false);
             listScenes["Base"].Find("SpritePhone").gameObject.SetActive(true);
 
             if (R.get.saveManager.CheckSeenObject(R.get.getID["Bowl"]))
             {
-                listScenes["Base"].Find("Bowl").transform.gameObject.SetActive(false);
+                listScenes["Base"].Find("Bowl").gameObject.SetActive(false);
                 listScenes["Base"].Find("SpriteBowl").gameObject.SetActive(true);
             }
 
             if (R.get.saveManager.CheckSeenObject(R.get.getID["Pan"]))
             {
-                listScenes["Base"].Find("Pan").transform.gameObject.SetActive(false);
+                listScenes["Base"].Find("Pan").gameObject.SetActive(false);
                 listScenes["Base"].Find("SpritePan").gameObject.SetActive(true);
             }
 
@@ -462,12 +456,12 @@ public class CadreManager : MonoBehaviour, IBeginDragHandler, IEndDragHandler, I
         {
             if (i % 2 == 0)
             {
-                listTextures[i].sharedMaterial.mainTexture = R.get.renderTex; //renderTexture1
+                listRenderFrames[i].sharedMaterial.mainTexture = R.get.renderTex; //renderTexture1
                 listCamera[i].targetTexture = R.get.renderTex;
             }
             else
             {
-                listTextures[i].sharedMaterial.mainTexture = R.get.renderTex2; //renderTexture2
+                listRenderFrames[i].sharedMaterial.mainTexture = R.get.renderTex2; //renderTexture2
                 listCamera[i].targetTexture = R.get.renderTex2;
             }
         }
@@ -562,7 +556,7 @@ public class CadreManager : MonoBehaviour, IBeginDragHandler, IEndDragHandler, I
             phone.gameObject.SetActive(true);
             Vector3 scalePhone = phone.localScale;
             phone.localScale = Vector3.zero;
-            phone.transform.DOScale(scalePhone, 0.4f).SetEase(Ease.OutQuad);
+            phone.DOScale(scalePhone, 0.4f).SetEase(Ease.OutQuad);
             R.get.sound.openLocket.Play();
 
             if (R.get.saveManager.CheckSeenObject(R.get.getID["Bowl"]))
@@ -570,7 +564,7 @@ public class CadreManager : MonoBehaviour, IBeginDragHandler, IEndDragHandler, I
                 bowl.gameObject.SetActive(true);
                 Vector3 scaleBowl = bowl.localScale;
                 bowl.localScale = Vector3.zero;
-                bowl.transform.DOScale(scaleBowl, 0.4f).SetEase(Ease.OutQuad).SetDelay(0.35f);
+                bowl.DOScale(scaleBowl, 0.4f).SetEase(Ease.OutQuad).SetDelay(0.35f);
                 okBowl = true;
                 yield return new WaitForSeconds(0.15f);
                 R.get.sound.closeLocket.Play();
@@ -581,7 +575,7 @@ public class CadreManager : MonoBehaviour, IBeginDragHandler, IEndDragHandler, I
                 pan.gameObject.SetActive(true);
                 Vector3 scalePan = pan.localScale;
                 pan.localScale = Vector3.zero;
-                pan.transform.DOScale(scalePan, 0.4f).SetEase(Ease.OutQuad).SetDelay(0.35f);
+                pan.DOScale(scalePan, 0.4f).SetEase(Ease.OutQuad).SetDelay(0.35f);
                 okPan = true;
                 yield return new WaitForSeconds(0.15f);
                 R.get.sound.zoomLocket.Play();
@@ -643,7 +637,7 @@ public class CadreManager : MonoBehaviour, IBeginDragHandler, IEndDragHandler, I
 
             Vector3 scale = obj.localScale;
             obj.localScale = Vector3.zero;
-            obj.transform.DOScale(scale, 0.38f).SetEase(Ease.OutQuad);
+            obj.DOScale(scale, 0.38f).SetEase(Ease.OutQuad);
 
             switch (listSoundsUnlockObject[i])
             {
