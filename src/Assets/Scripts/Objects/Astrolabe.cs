@@ -10,7 +10,7 @@ public class Astrolabe : ObjectBase
     public float lastLerpTickAnim;
     public float lerpTickAnim;
 
-    bool shouldTwenColorOnFocus;
+    bool shouldTweenColorOnFocus;
     bool okLerpAnim;
     bool onForceAnimShortcut;
 
@@ -73,7 +73,7 @@ public class Astrolabe : ObjectBase
         if (R.get.map.lastVisitedObject1 == R.get.getID["MicroscopeRuin"])
         {
             lerpTickAnim = 1;
-            shouldTwenColorOnFocus = true;
+            shouldTweenColorOnFocus = true;
 
             listLinks[0].Deactivate();
             listLinks[1].Deactivate();
@@ -84,7 +84,7 @@ public class Astrolabe : ObjectBase
         else if (R.get.map.lastVisitedObject1 == R.get.getID["MicroscopeZenith"])
         {
             lerpTickAnim = -1;
-            shouldTwenColorOnFocus = true;
+            shouldTweenColorOnFocus = true;
 
             listLinks[0].Deactivate();
             listLinks[1].Deactivate();
@@ -95,7 +95,7 @@ public class Astrolabe : ObjectBase
         else
         {
             lerpTickAnim = 0;
-            shouldTwenColorOnFocus = false;
+            shouldTweenColorOnFocus = false;
 
             listLinks[0].Deactivate();
             listLinks[1].Deactivate();
@@ -122,13 +122,13 @@ public class Astrolabe : ObjectBase
 
         R.get.sound.focusObject.Play();
 
-        float f = 999;
+        float closestAngle = 999;
         int index = -1;
         for (int i = 0; i < listFocusAngles.Count; i++)
         {
-            if (Vector3.Angle(transform.rotation.eulerAngles, listFocusAngles[i]) < f)
+            if (Vector3.Angle(transform.rotation.eulerAngles, listFocusAngles[i]) < closestAngle)
             {
-                f = Vector3.Angle(transform.rotation.eulerAngles, listFocusAngles[i]);
+                closestAngle = Vector3.Angle(transform.rotation.eulerAngles, listFocusAngles[i]);
                 index = i;
             }
         }
@@ -147,10 +147,10 @@ public class Astrolabe : ObjectBase
         
         onFocus = true;
 
-        if (shouldTwenColorOnFocus)
+        if (shouldTweenColorOnFocus)
         {
             okLerpAnim = false;
-            shouldTwenColorOnFocus = false;
+            shouldTweenColorOnFocus = false;
 
             DOTween.To(()=>lerpTickAnim, x=>lerpTickAnim = x, 0, 0.3f).SetEase(Ease.OutSine).OnComplete(SetLerpAnimOk);
         }

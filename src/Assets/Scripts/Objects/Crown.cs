@@ -22,7 +22,7 @@ public class Crown : ObjectBase
         animator = GetComponentInChildren<Animator>();
         lengthAnim = 1.2f;
         playingAnim = false;
-        skullJewel = transform.Find("crown").transform.Find("skull_jewel").GetComponent<JewelCrown>();
+        skullJewel = transform.Find("crown").Find("skull_jewel").GetComponent<JewelCrown>();
         skullJewel.Init(this);
         okClickAnim = false;
     }

@@ -36,9 +36,9 @@ public class Crystalball : ObjectBase
     protected override void Update()
     {
         base.Update();
-        float a = Mathf.Clamp01(1 - Vector3.Dot(Vector3.forward, transform.forward));
-        float b = Mathf.Clamp01(1 - Vector3.Dot(Vector3.forward, forwardAxis.forward));
-        mr.material.SetFloat("_progGradient", Mathf.Min(a, b));
+        float ballTilt = Mathf.Clamp01(1 - Vector3.Dot(Vector3.forward, transform.forward));
+        float axisTilt = Mathf.Clamp01(1 - Vector3.Dot(Vector3.forward, forwardAxis.forward));
+        mr.material.SetFloat("_progGradient", Mathf.Min(ballTilt, axisTilt));
         disc.LookAt(new Vector3(0f, 0f, -20f), -Vector3.right);
     }
 

@@ -139,14 +139,14 @@ public class Doll : ObjectBase
 
     void Reset()
     {
-        doll1Top.transform.localPosition = Vector3.zero;
-        doll1Bottom.transform.localPosition = Vector3.zero;
-        doll2Top.transform.localPosition = Vector3.zero;
-        doll2Bottom.transform.localPosition = Vector3.zero;
-        doll3Top.transform.localPosition = Vector3.zero;
-        doll3Bottom.transform.localPosition = Vector3.zero;
-        doll4Top.transform.localPosition = Vector3.zero;
-        doll4Bottom.transform.localPosition = Vector3.zero;
+        doll1Top.localPosition = Vector3.zero;
+        doll1Bottom.localPosition = Vector3.zero;
+        doll2Top.localPosition = Vector3.zero;
+        doll2Bottom.localPosition = Vector3.zero;
+        doll3Top.localPosition = Vector3.zero;
+        doll3Bottom.localPosition = Vector3.zero;
+        doll4Top.localPosition = Vector3.zero;
+        doll4Bottom.localPosition = Vector3.zero;
         state = 0;
         listLinks[1].Activate();
     }

@@ -59,7 +59,7 @@ public class Roadmap : ObjectBase {
 		this.currentBlendshapeWeight = 1;
 		this.mapMain.SetBlendShapeWeight(0, this.currentBlendshapeWeight*100);
 		this.mapTexture.SetBlendShapeWeight(0, this.currentBlendshapeWeight*100);
-		this.mapTexture.transform.localScale = Vector2.zero;
+		this.mapTexture.transform.localScale = Vector3.zero;
 
 		this.cameraRoadmap = GameObject.Find("ContentRoadmap/Camera").transform.GetComponent<Camera>();
 		this.cameraRoadmap.enabled = false;
@@ -220,8 +220,8 @@ public class Roadmap : ObjectBase {
 	/// Shows the cursor
 	/// </summary>
 	private void ShowCursor() {
-		mapCursorInside1.transform.localScale = new Vector3(0, 0, 0);
-		mapCursorInside2.transform.localScale = new Vector3(0, 0, 0);
+		mapCursorInside1.transform.localScale = Vector3.zero;
+		mapCursorInside2.transform.localScale = Vector3.zero;
 		mapCursorInside1.DOFade(1, 0.05f);
 		mapCursorInside2.DOFade(1, 0.05f);
 		mapCursorInside1.transform.DOScale(0.7f, 0.2f).SetEase(Ease.OutSine).SetDelay(0.1f);
@@ -243,11 +243,11 @@ public class Roadmap : ObjectBase {
 		this.mapCenter.DOScale(0, duration*0.4f);
 		this.mapTexture.transform.DOScale(1, duration*0.3f);
 		
-		var temp = Time.time; 
+		var startTime = Time.time; 
 		var prevBlendshapeWeight = currentBlendshapeWeight;
-		while (Time.time-temp < duration)
+		while (Time.time-startTime < duration)
 		{
-			currentBlendshapeWeight = Mathf.Lerp(prevBlendshapeWeight, 0, (Time.time-temp)/duration);
+			currentBlendshapeWeight = Mathf.Lerp(prevBlendshapeWeight, 0, (Time.time-startTime)/duration);
 			mapMain.SetBlendShapeWeight(0, currentBlendshapeWeight*100);
 			mapTexture.SetBlendShapeWeight(0, currentBlendshapeWeight*100);
 			yield return null;
@@ -269,11 +269,11 @@ public class Roadmap : ObjectBase {
 		this.mapCenter.DOScale(1, duration*0.4f).SetDelay(duration*0.5f);
 		this.mapTexture.transform.DOScale(0, duration*0.4f).SetDelay(duration*0.5f);
 
-		var temp = Time.time; 
+		var startTime = Time.time; 
 		var prevBlendshapeWeight = currentBlendshapeWeight;
-		while (Time.time-temp < duration)
+		while (Time.time-startTime < duration)
 		{
-			currentBlendshapeWeight = Mathf.Lerp(prevBlendshapeWeight, 1, (Time.time-temp)/duration);
+			currentBlendshapeWeight = Mathf.Lerp(prevBlendshapeWeight, 1, (Time.time-startTime)/duration);
 			mapMain.SetBlendShapeWeight(0, currentBlendshapeWeight*100);
 			mapTexture.SetBlendShapeWeight(0, currentBlendshapeWeight*100);
 			yield return null;

@@ -81,7 +81,7 @@ public class Roseruin : ObjectBase {
 
 			// spinners rotation
 			for(int i = 0; i < spinners.Count; i++) {
-				spinners[i].localRotation = spinners[i].localRotation * Quaternion.SlerpUnclamped(Quaternion.identity, additionalRotation, 1+(((float)i)/3f)*0.5f);
+				spinners[i].localRotation = spinners[i].localRotation * Quaternion.SlerpUnclamped(Quaternion.identity, additionalRotation, 1+(i/3f)*0.5f);
 			}
 
 			// rotation speed
