@@ -8,7 +8,7 @@ using Xunit;
 // Starts the game as the example does, on a fresh save folder, and plays as a player would.
 public abstract class Game
 {
-    protected static readonly Vector3 centre = new Vector3(540, 960, 0);
+    protected static readonly Vector3 centre = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
 
     protected Game()
     {

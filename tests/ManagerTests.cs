@@ -66,7 +66,7 @@ public class ManagerTests : Game
         {
             Click(current);
             Host.Run(0.5f);
-            Assert.Equal(steps[i % 8], r.eventManager.GetCompassPosition());
+            Assert.Equal(steps[i % steps.Length], r.eventManager.GetCompassPosition());
             Assert.True(Quaternion.Angle(needle.localRotation, Quaternion.Euler(new Vector3(0, 0, -45 * (i + 1)))) < 1);
         }
         r.uiManager.ButtonQuitFocus();

@@ -181,14 +181,14 @@ namespace UnityEngine
         internal RectTransform rect => (RectTransform)components[0];
         public Transform transform => rect;
         public bool activeSelf => active;
-        public bool activeInHierarchy => active && (rect.p is null || rect.p.go.activeInHierarchy);
+        public bool activeInHierarchy => active && (rect.parentTransform is null || rect.parentTransform.go.activeInHierarchy);
 
         internal bool InScene
         {
             get
             {
-                var t = rect as Transform;
-                while (t.p is not null) t = t.p;
+                Transform t = rect;
+                while (t.parentTransform is not null) t = t.parentTransform;
                 return Host.roots.Contains(t.go);
             }
         }

@@ -27,26 +27,26 @@ namespace UnityEngine
     public static class Input
     {
         static Vector3 pos, last;
-        static bool held, was;
+        static bool held, wasHeld;
         static List<KeyCode> keys = new List<KeyCode>();
 
         internal static void Next()
         {
-            (last, was, pos, held, keys) = (pos, held, Host.mousePosition, Host.mouseHeld, Host.keysDown.ToList());
+            (last, wasHeld, pos, held, keys) = (pos, held, Host.mousePosition, Host.mouseHeld, Host.keysDown.ToList());
         }
 
         internal static void Clear()
         {
-            (pos, last, held, was) = (default, default, false, false);
+            (pos, last, held, wasHeld) = (default, default, false, false);
             keys.Clear();
         }
 
-        static Vector3 delta => was ? pos - last : Vector3.zero;
-        static bool touching => (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) && (held || was);
+        static Vector3 delta => wasHeld ? pos - last : Vector3.zero;
+        static bool touching => (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) && (held || wasHeld);
 
         public static Vector3 mousePosition => pos;
         public static bool GetMouseButton(int button) => held;
-        public static bool GetMouseButtonDown(int button) => held && !was;
+        public static bool GetMouseButtonDown(int button) => held && !wasHeld;
         public static float GetAxis(string axisName) => axisName == "Mouse X" ? delta.x * 0.1f : axisName == "Mouse Y" ? delta.y * 0.1f : 0;
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
         public static int touchCount => touching ? 1 : 0;
@@ -55,7 +55,7 @@ namespace UnityEngine
         {
             position = pos,
             deltaPosition = delta,
-            phase = !was ? TouchPhase.Began : !held ? TouchPhase.Ended : delta.x == 0 && delta.y == 0 ? TouchPhase.Stationary : TouchPhase.Moved
+            phase = !wasHeld ? TouchPhase.Began : !held ? TouchPhase.Ended : delta.x == 0 && delta.y == 0 ? TouchPhase.Stationary : TouchPhase.Moved
         } };
     }
 

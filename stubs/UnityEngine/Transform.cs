@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public class Transform : Component
     {
-        internal Transform p;
+        internal Transform parentTransform;
         internal List<Transform> children = new List<Transform>();
 
         public Vector3 localPosition { get; set; }
@@ -15,17 +15,17 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get => p is null ? localPosition : p.TransformPoint(localPosition);
-            set => localPosition = p is null ? value : p.InverseTransformPoint(value);
+            get => parentTransform is null ? localPosition : parentTransform.TransformPoint(localPosition);
+            set => localPosition = parentTransform is null ? value : parentTransform.InverseTransformPoint(value);
         }
 
         public Quaternion rotation
         {
-            get => p is null ? localRotation : p.rotation * localRotation;
-            set => localRotation = p is null ? value : Quaternion.Inverse(p.rotation) * value;
+            get => parentTransform is null ? localRotation : parentTransform.rotation * localRotation;
+            set => localRotation = parentTransform is null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
         }
 
-        internal Vector3 lossyScale => p is null ? localScale : Vector3.Scale(p.lossyScale, localScale);
+        internal Vector3 lossyScale => parentTransform is null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 forward => rotation * Vector3.forward;
@@ -34,46 +34,46 @@ namespace UnityEngine
 
         public Transform parent
         {
-            get => p;
+            get => parentTransform;
             set
             {
                 var (pos, rot, s) = (position, rotation, lossyScale);
                 Attach(value);
                 position = pos;
                 rotation = rot;
-                var ps = p is null ? Vector3.one : p.lossyScale;
-                localScale = new Vector3(D(s.x, ps.x), D(s.y, ps.y), D(s.z, ps.z));
+                var ps = parentTransform is null ? Vector3.one : parentTransform.lossyScale;
+                localScale = new Vector3(SafeDivide(s.x, ps.x), SafeDivide(s.y, ps.y), SafeDivide(s.z, ps.z));
             }
         }
 
-        internal void Attach(Transform np)
+        internal void Attach(Transform newParent)
         {
             bool scene = go.InScene;
             Unlink();
-            p = np;
-            if (np is not null) np.children.Add(this);
+            parentTransform = newParent;
+            if (newParent is not null) newParent.children.Add(this);
             else if (scene) Host.roots.Add(go);
         }
 
         internal void Unlink()
         {
-            if (p is null) Host.roots.Remove(go);
-            else p.children.Remove(this);
+            if (parentTransform is null) Host.roots.Remove(go);
+            else parentTransform.children.Remove(this);
         }
 
         public Vector3 TransformPoint(Vector3 position)
         {
             var w = localRotation * Vector3.Scale(localScale, position) + localPosition;
-            return p is null ? w : p.TransformPoint(w);
+            return parentTransform is null ? w : parentTransform.TransformPoint(w);
         }
 
         public Vector3 InverseTransformPoint(Vector3 position)
         {
-            var l = Quaternion.Inverse(localRotation) * ((p is null ? position : p.InverseTransformPoint(position)) - localPosition);
-            return new Vector3(D(l.x, localScale.x), D(l.y, localScale.y), D(l.z, localScale.z));
+            var l = Quaternion.Inverse(localRotation) * ((parentTransform is null ? position : parentTransform.InverseTransformPoint(position)) - localPosition);
+            return new Vector3(SafeDivide(l.x, localScale.x), SafeDivide(l.y, localScale.y), SafeDivide(l.z, localScale.z));
         }
 
-        static float D(float a, float b) => b == 0 ? 0 : a / b;
+        static float SafeDivide(float a, float b) => b == 0 ? 0 : a / b;
 
         public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
         public void LookAt(Vector3 worldPosition, Vector3 worldUp) => rotation = Quaternion.LookRotation(worldPosition - position, worldUp);
